@@ -1,0 +1,137 @@
+using UnityEngine;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+
+public class SaveManager : ScriptableObject {
+
+	private const string PROG_PATH = "Qubd.progsav";
+	private const string OP_PATH = "Qubd.opsav";
+	private static ProgressSave _progress;
+	private static OptionsSave _options;
+	private static BinaryFormatter _formatter;
+	private static FileStream _stream;
+
+	public static void InitializeSaves() {
+		_formatter = new BinaryFormatter();
+		//reset and save new data if it is new;
+		if (!TryLoadProgress ()) {
+			_progress = new ProgressSave ();
+			SaveProgress ();
+		}
+		if (!TryLoadOptions()) {
+			_options = new OptionsSave ();
+			SaveOptions ();
+		}
+	}
+
+	public static void SaveProgress(uint levelNum, int moves, int stars) {
+		//levels start at 1, translate to zero based
+		_progress.SaveLevel(levelNum - 1, moves, stars);
+		SaveProgress();
+	}
+
+	//raw saving using internal state, for unlocking all levels etc
+	public static void SaveProgress() {
+		if (!Application.isWebPlayer) {
+			_stream = File.Create (Application.persistentDataPath + PROG_PATH);
+			_formatter.Serialize (_stream, _progress);
+			_stream.Close ();
+		}
+	}
+
+	public static void SaveOptions() {
+		if (!Application.isWebPlayer) {
+			_stream = File.Create (Application.persistentDataPath + OP_PATH);
+			_formatter.Serialize (_stream, _options);
+			_stream.Close ();
+		}
+	}
+	
+	public static void SaveOptions(bool _music, bool _sfx, float _musicLevel, float _sfxLevel) {
+		_options.Music = _music;
+		_options.Sfx = _sfx;
+		_options.MusicLevel = _musicLevel;
+		_options.SfxLevel = _sfxLevel;
+	}
+
+	//returns true if the progress save was loaded, false if not
+	private static bool TryLoadProgress() {
+		if (!Application.isWebPlayer) {
+			if (File.Exists (Application.persistentDataPath + PROG_PATH)) {
+				_stream = File.OpenRead (Application.persistentDataPath + PROG_PATH);
+				_progress = _formatter.Deserialize (_stream) as ProgressSave;
+				_stream.Close ();
+				return true;
+			} else {
+				return false;
+			}
+		} else {
+			return false;
+		}
+	}
+
+	private static bool TryLoadOptions() {
+		if (!Application.isWebPlayer) {
+			if (File.Exists (Application.persistentDataPath + OP_PATH)) {
+				_stream = File.OpenRead (Application.persistentDataPath + OP_PATH);
+				_options = _formatter.Deserialize (_stream) as OptionsSave;
+				_stream.Close ();
+				return true;
+			} else {
+				return false;
+			}
+		} else {
+			return false;
+		}
+	}
+
+	public static bool IsLevelUnlocked(uint levelNum) {
+		//remember to translate to zero terminator
+		return _progress.IsLevelUnlocked(levelNum - 1);
+	}
+
+	public static int GetLevelStars(uint levelNum) {
+		//remember to translate to zero terminator
+		return _progress.GetBestStars(levelNum - 1);
+	}
+
+	public static int GetLevelMoves(uint levelNum) {
+		//remember to translate to zero terminator
+		return _progress.GetBestMoves(levelNum - 1);	
+	}
+
+	public static bool IsMusicOn() {
+		return _options.Music;
+	}
+
+	public static bool IsSfxOn() {
+		return _options.Sfx;
+	}
+
+	public static float GetMusicVolume() {
+		return _options.MusicLevel;
+	}
+	
+	public static float GetSfxVolume() {
+		return _options.SfxLevel;
+	}
+
+	public static void UnlockAll() {
+		_progress.UnlockAll();
+		SaveProgress();
+	}
+
+	public static void ResetSave() {
+		_progress = new ProgressSave();
+		SaveProgress();
+		_options = new OptionsSave();
+		SaveOptions();
+	}
+
+	public static bool SavesExist() {
+		if (_progress == null || _options == null) {
+			return false;
+		}
+		return true;
+	}
+}
