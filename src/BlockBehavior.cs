@@ -191,7 +191,7 @@ public class BlockBehavior : MonoBehaviour
     }
 
     // request block to move, moves linked/child blocks too
-    protected virtual bool MoveBlock(Axis axis, int dir)
+    protected internal virtual bool MoveBlock(Axis axis, int dir)
     {
         switch (axis)
         {

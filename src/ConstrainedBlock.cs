@@ -23,9 +23,12 @@ public class ConstrainedBlock : BlockBehavior
         else if ((int)Mathf.Abs(pos.z - transform.position.z) > 0 && movementAxis == Axis.Z)
         { dir = (int)Mathf.Sign(pos.z - transform.position.z); axis = Axis.Z; }
 
-        // Only attempts the move; unlike the base, MoveBlock is not called here.
         if (Mathf.Abs(dir) > 0)
         { _moved = AttemptMove(axis, dir, null); }
+
+        // AttemptMove only checks; MoveBlock changes the position.
+        if (_moved)
+            _moved = MoveBlock(axis, dir);
 
         return _moved;
     }

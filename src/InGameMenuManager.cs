@@ -91,9 +91,8 @@ public class InGameMenuManager : MonoBehaviour {
 	public bool CheckHold() {
     	bool click = false;
     	if(Input.GetMouseButtonDown(0) && !_held) {
-        	Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-        	// This ray uses Camera.main and no layer mask, unlike the click ray, so every collider
-        	// can block it.
+        	Ray ray = _menuCam.ScreenPointToRay(Input.mousePosition);
+        	// This ray uses no layer mask, unlike the click ray, so every collider can block it.
         	Physics.Raycast(ray, out _hit, Mathf.Infinity);
         	if(_hit.collider != null && _hit.collider.gameObject.CompareTag("Slider") && CheckRelativePos(_hit.collider.transform)){
         		click = true;
@@ -193,10 +192,12 @@ public class InGameMenuManager : MonoBehaviour {
 		
 		case ("MusicSliderHandle"):
 			_musicLevel.MoveSlider();
+			SaveManager.SaveOptions(SaveManager.IsMusicOn(), SaveManager.IsSfxOn(), _musicLevel.SliderAmnt, SaveManager.GetSfxVolume());
 			break;
 		
 		case ("SfxSliderHandle"):
 			_sfxLevel.MoveSlider();
+			SaveManager.SaveOptions(SaveManager.IsMusicOn(), SaveManager.IsSfxOn(), SaveManager.GetMusicVolume(), _sfxLevel.SliderAmnt);
 			break;
 		
 		case ("MusicBtn"):

@@ -47,6 +47,9 @@ public class LevelButton : ButtonFeedback {
    * Set board stars for level button.
    */
   private void SetStars(int numStars) {
+    for(int i = 1; i <= 3; i++) {
+      transform.FindChild("Star" + i).gameObject.SetActive(i <= numStars);
+    }
   }
   
   /**

@@ -74,11 +74,14 @@ public class MasterBlock : ConstrainedBlock
         if (Mathf.Abs(dir) > 0)
         { _moved = AttemptMove(axis, dir, null); }
 
+        if (_moved)
+            _moved = MoveBlock(axis, dir);
+
         return _moved;
     }
 
     // master error checking movedblocks
-    protected override bool MoveBlock(Axis axis, int dir)
+    protected internal override bool MoveBlock(Axis axis, int dir)
     {
         // Carried blocks are only pushed after this block moves itself, and only while it is
         // selected.
@@ -86,7 +89,8 @@ public class MasterBlock : ConstrainedBlock
         {
             for (int i = 0; i < _affected.Count; i++)
             {
-                _affected[i].AttemptMove(axis, dir, null);
+                if (_affected[i].AttemptMove(axis, dir, null))
+                    _affected[i].MoveBlock(axis, dir);
             }
 
             return true;
@@ -115,8 +119,11 @@ public class MasterBlock : ConstrainedBlock
                 Physics.Raycast(transform.position, Vector3.forward * dir, out hit, 1f, SelectionManager.BlockLayer);
                 break;
         }
-        // hit.collider is read with no null check, so a ray that hits nothing throws here.
-        return hit.collider.gameObject;
+        // Null when nothing is within one unit in the move direction.
+        if (hit.collider != null)
+            return hit.collider.gameObject;
+        else
+            return null;
     }
 
     // blocks affected by master and lining up with it

@@ -21,7 +21,7 @@ public class MenuSlider : MonoBehaviour {
 
 	public void MoveSlider() {
 		float distance;
-		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
+		Ray ray = GameObject.Find ("MenuCam").GetComponent<Camera> ().ScreenPointToRay (Input.mousePosition);
 		// If the ray misses the plane, distance is left at 0, and the handle moves to the ray's
 		// origin projected onto the bar, clamped.
 		_sliderPlane.Raycast (ray, out distance);

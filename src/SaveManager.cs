@@ -4,8 +4,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 
 public class SaveManager : ScriptableObject {
 
-	private const string PROG_PATH = "Qubd.progsav";
-	private const string OP_PATH = "Qubd.opsav";
+	private const string PROG_PATH = "/Qubd.progsav";
+	private const string OP_PATH = "/Qubd.opsav";
 	private static ProgressSave _progress;
 	private static OptionsSave _options;
 	private static BinaryFormatter _formatter;

@@ -27,7 +27,7 @@ public class TimerBlock : BlockBehavior {
 
     }
 
-    protected override bool MoveBlock(Axis axis, int dir) {
+    protected internal override bool MoveBlock(Axis axis, int dir) {
 
         bool check = base.MoveBlock(axis, dir);
 
