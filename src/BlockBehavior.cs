@@ -122,6 +122,7 @@ public class BlockBehavior : MonoBehaviour
     {
         Axis axis = Axis.X;
         int dir = 0;
+        bool moved = false;
 
         // X is tested first, so a diagonal drag beyond 1.2 on several axes moves along X.
         if (Mathf.Abs(pos.x - transform.position.x) > moveBufferDist)
@@ -134,10 +135,11 @@ public class BlockBehavior : MonoBehaviour
         { dir = (int)Mathf.Sign(pos.z - transform.position.z); axis = Axis.Z; }
 
         if (Mathf.Abs(dir) > 0)
-        { _moved = AttemptMove(axis, dir, null); }
+        { moved = AttemptMove(axis, dir, null); }
 
-        // AttemptMove only checks; MoveBlock changes the position.
-        if (_moved)
+        // AttemptMove only checks; MoveBlock changes the position. A step that is refused later
+        // in the drag leaves _moved as it was.
+        if (moved)
             _moved = MoveBlock(axis, dir);
 
 

@@ -11,6 +11,7 @@ public class ConstrainedBlock : BlockBehavior
     {
         Axis axis = Axis.X;
         int dir = 0;
+        bool moved = false;
 
         // Casting to int truncates, so the pointer must be at least one whole unit away on the
         // axis before a move is tried.
@@ -24,10 +25,10 @@ public class ConstrainedBlock : BlockBehavior
         { dir = (int)Mathf.Sign(pos.z - transform.position.z); axis = Axis.Z; }
 
         if (Mathf.Abs(dir) > 0)
-        { _moved = AttemptMove(axis, dir, null); }
+        { moved = AttemptMove(axis, dir, null); }
 
         // AttemptMove only checks; MoveBlock changes the position.
-        if (_moved)
+        if (moved)
             _moved = MoveBlock(axis, dir);
 
         return _moved;

@@ -59,6 +59,7 @@ public class MasterBlock : ConstrainedBlock
     {
         Axis axis = Axis.X;
         int dir = 0;
+        bool moved = false;
 
         // Inverse of ConstrainedBlock: the pointer offset is read on the two axes other than
         // movementAxis.
@@ -72,9 +73,9 @@ public class MasterBlock : ConstrainedBlock
         { dir = (int)Mathf.Sign(pos.z - transform.position.z); axis = Axis.Z; }
 
         if (Mathf.Abs(dir) > 0)
-        { _moved = AttemptMove(axis, dir, null); }
+        { moved = AttemptMove(axis, dir, null); }
 
-        if (_moved)
+        if (moved)
             _moved = MoveBlock(axis, dir);
 
         return _moved;

@@ -50,6 +50,8 @@ public class LevelTests
         Move("Blue", "-9 -2 -0.5");
         At("Blue", -5, -2, 0);
         At("Green", -4, -2, 0);
+        // a drag that moved, then met the bound, counts
+        Assert.Equal(2, Moves);
     }
 
     [Fact]
