@@ -147,10 +147,12 @@ public static class Scenes
         HudButton<ResetBtn>(hud, "ResetBtn", -3.2f);
         HudButton<UndoBtn>(hud, "UndoBtn", -2.4f);
         HudButton<MainMenuBtn>(hud, "MainMenuBtn", 3.2f);
-        Make("MoveCounter", hud.transform, new Vector3(-3f, -2.4f, 5f)).AddComponent<Text>();
-        hud.transform.Find("MoveCounter").gameObject.AddComponent<MoveDisplay>();
-        Make("LevelNum", hud.transform, new Vector3(3f, -2.4f, 5f)).AddComponent<Text>();
-        hud.transform.Find("LevelNum").gameObject.AddComponent<LevelNumDisplay>();
+        GameObject counter = Make("MoveCounter", hud.transform, new Vector3(-3f, -2.4f, 5f));
+        counter.AddComponent<Text>();
+        counter.AddComponent<MoveDisplay>();
+        GameObject levelNum = Make("LevelNum", hud.transform, new Vector3(3f, -2.4f, 5f));
+        levelNum.AddComponent<Text>();
+        levelNum.AddComponent<LevelNumDisplay>();
 
         // The menu camera's holder rises from (0, 0, 0) to the win menu at (0, 12, 0) and from
         // (10, 0, 0) to the pause menu at (10, 12, 0), turning to 270 there for the options; the

@@ -181,11 +181,7 @@ namespace UnityEngine
         internal int resumeFrame;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
 

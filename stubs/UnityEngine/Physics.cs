@@ -5,7 +5,6 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
-        public bool enabled = true;
     }
 
     // A box in the object's local space.
@@ -52,7 +51,7 @@ namespace UnityEngine
                 if (!o.activeInHierarchy || (layerMask & (1 << o.layer)) == 0)
                     continue;
                 BoxCollider box = o.GetComponent<BoxCollider>();
-                if (box == null || !box.enabled)
+                if (box == null)
                     continue;
                 Transform t = o.transform;
                 Vector3 lo = t.InverseTransformPoint(origin);
