@@ -127,7 +127,11 @@ public class LevelTests
         Start(2);
         Assert.Equal("3", Text("Counter1"));
         for (int x = 2; x <= 5; x++)
+        {
             Move("TimerBlock", (x + 0.5f) + " -3 -0.5");
+            if (x < 5)
+                Assert.Equal((4 - x).ToString(), Text("Counter1"));
+        }
         Assert.Null(Find("TimerBlock"));
         Assert.False(Find("Constrained").transform.Find("Connector0").Find("Connection").Find("Mesh_Connection").gameObject.activeSelf);
         Click("UndoBtn");
