@@ -187,7 +187,7 @@ public class MenuTests
         Start(1);
         LevelTests.Win1();
         Start(0, Data);
-        Assert.True(File.Exists(Path.Combine(Data, "Qubd.progsav")));
+        Assert.Single(Directory.GetFiles(Data, "*.progsav"));
         Assert.Equal(2, SaveManager.GetLevelMoves(1));
         Assert.Equal(3, SaveManager.GetLevelStars(1));
         Click("PlayBtn");

@@ -53,7 +53,7 @@ public class RuleTests
         SaveManager.SaveOptions();
         SaveManager.SaveProgress(1, 3, 2);
         Start(0, Data);
-        Assert.True(File.Exists(Path.Combine(Data, "Qubd.opsav")));
+        Assert.Single(Directory.GetFiles(Data, "*.opsav"));
         Assert.False(SaveManager.IsMusicOn());
         Assert.True(SaveManager.IsSfxOn());
         Assert.Equal(1f, SaveManager.GetMusicVolume());
