@@ -116,17 +116,23 @@ public static class Program
             target = new Vector3(Number(words[1]), Number(words[2]), Number(words[3]));
         else
         {
-            GameObject best = null;
+            float nearest = float.PositiveInfinity;
+            target = Vector3.zero;
             foreach (GameObject o in Engine.Objects())
-                if (o.name == words[1] && o.activeInHierarchy && cam.WorldToScreenPoint(Centre(o)).z > 0f
-                    && (best == null || (Centre(o) - cam.transform.position).magnitude < (Centre(best) - cam.transform.position).magnitude))
-                    best = o;
-            if (best == null)
+            {
+                Vector3 centre = Centre(o);
+                float distance = (centre - cam.transform.position).magnitude;
+                if (o.name == words[1] && o.activeInHierarchy && cam.WorldToScreenPoint(centre).z > 0f && distance < nearest)
+                {
+                    nearest = distance;
+                    target = centre;
+                }
+            }
+            if (float.IsPositiveInfinity(nearest))
             {
                 output.WriteLine("nothing named " + words[1] + " in front of " + cam.name);
                 return;
             }
-            target = Centre(best);
         }
         Vector3 screen = cam.WorldToScreenPoint(target);
         Input.mousePosition = new Vector3(screen.x, screen.y, 0f);

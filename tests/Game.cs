@@ -40,7 +40,8 @@ public static class Game
         Do("aim " + name + " " + camera, "down", "up", "wait 0.1");
     }
 
-    // Presses on one point, moves the pointer to another and lets go.
+    // Presses on an object or point, moves the pointer to a point and lets go; a block is taken by
+    // the middle of its front face, and the point lies on that face's plane.
     public static void Drag(string from, string to, string camera = "")
     {
         Do("aim " + from + " " + camera, "down", "aim " + to + " " + camera, "wait 0.3", "up", "wait 0.1");

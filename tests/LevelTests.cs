@@ -5,17 +5,11 @@ using static Game;
 // A level's jobs (scenes 1 to 3), J7 to J17.
 public class LevelTests
 {
-    // Drags a block by the middle of its front face to a point on that face's plane.
-    internal static void Move(string block, string to)
-    {
-        Drag(block, to);
-    }
-
     // Level 1 in its two moves: the red pair right, then the blue block up (the win).
     internal static void Win1()
     {
-        Move("Red1", "0 1 -0.5");
-        Move("Blue", "0 0 -0.5");
+        Drag("Red1", "0 1 -0.5");
+        Drag("Blue", "0 0 -0.5");
     }
 
     private static int Moves { get { return Find("GameManager").GetComponent<LevelManager>().Moves; } }
@@ -44,10 +38,10 @@ public class LevelTests
         Click("Blue");
         Assert.Equal(1, Moves);
         // into another block: no
-        Move("Green", "-1 -2 -0.5");
+        Drag("Green", "-1 -2 -0.5");
         At("Green", 1, -2, 0);
         // never past 5 while dragged
-        Move("Blue", "-9 -2 -0.5");
+        Drag("Blue", "-9 -2 -0.5");
         At("Blue", -5, -2, 0);
         At("Green", -4, -2, 0);
         // a drag that moved, then met the bound, counts
@@ -59,14 +53,14 @@ public class LevelTests
     {
         Start(1);
         // same colour: the link works both ways
-        Move("Red2", "-1 0 -0.5");
+        Drag("Red2", "-1 0 -0.5");
         At("Red1", -2, 1, 0);
         At("Red2", -2, 0, 0);
         // one way: Green stays when dragged alone, follows Blue
-        Move("Green", "3 -3 -0.5");
+        Drag("Green", "3 -3 -0.5");
         At("Green", 2, -3, 0);
         At("Blue", 0, -3, 0);
-        Move("Blue", "0 -1.5 -0.5");
+        Drag("Blue", "0 -1.5 -0.5");
         At("Green", 2, -2, 0);
         Transform connector = Find("Blue").transform.Find("Connector0");
         Assert.Equal(Pos("Blue"), connector.position);
@@ -82,10 +76,10 @@ public class LevelTests
     public void J9_ConstrainedBlockMovesOnlyAlongItsAxis()
     {
         Start(2);
-        Move("Constrained", "1 -3 -0.5");
+        Drag("Constrained", "1 -3 -0.5");
         At("Constrained", -1, -3, 0);
         Assert.Equal(0, Moves);
-        Move("Constrained", "-1 -1 -0.5");
+        Drag("Constrained", "-1 -1 -0.5");
         At("Constrained", -1, -1, 0);
         At("TimerBlock", 1, -1, 0);
         Assert.Equal(1, Moves);
@@ -95,8 +89,8 @@ public class LevelTests
     public void J10_LongBlockStopsBeforeABlockAtItsFarEnd()
     {
         Start(2);
-        Move("LongBlock", "-1 3 -0.5");
-        Move("LongBlock", "3 3 -0.5");
+        Drag("LongBlock", "-1 3 -0.5");
+        Drag("LongBlock", "3 3 -0.5");
         At("LongBlock", 0, 3, 0);
         At("Locked", 2, 3, 0);
     }
@@ -105,19 +99,19 @@ public class LevelTests
     public void J11_MasterBlockCarriesItsLine()
     {
         Start(3);
-        Move("Master", "-3 2 -0.5");
+        Drag("Master", "-3 2 -0.5");
         At("Master", -3, 0, 0);
         Assert.NotNull(Find("Carried").transform.Find("Indicator"));
         Assert.Null(Find("Free").transform.Find("Indicator"));
-        Move("Master", "-2 0 -0.5");
+        Drag("Master", "-2 0 -0.5");
         At("Master", -2, 0, 0);
         At("Carried", -1, 0, 1);
         At("Free", 1, 3, 0);
-        Move("Carried", "-1 1.5 -0.5");
+        Drag("Carried", "-1 1.5 -0.5");
         At("Carried", -1, 1, 1);
         Do("wait 0.1");
         Assert.Null(Find("Carried").transform.Find("Indicator"));
-        Move("Master", "-1 0 -0.5");
+        Drag("Master", "-1 0 -0.5");
         At("Carried", -1, 1, 1);
     }
 
@@ -128,7 +122,7 @@ public class LevelTests
         Assert.Equal("3", Text("Counter1"));
         for (int x = 2; x <= 5; x++)
         {
-            Move("TimerBlock", (x + 0.5f) + " -3 -0.5");
+            Drag("TimerBlock", (x + 0.5f) + " -3 -0.5");
             if (x < 5)
                 Assert.Equal((4 - x).ToString(), Text("Counter1"));
         }
@@ -145,8 +139,8 @@ public class LevelTests
     public void J13_UndoPutsBackTheLastMove()
     {
         Start(1);
-        Move("Red1", "0 1 -0.5");
-        Move("Blue", "0 -1.5 -0.5");
+        Drag("Red1", "0 1 -0.5");
+        Drag("Blue", "0 -1.5 -0.5");
         Click("UndoBtn");
         At("Blue", 0, -3, 0);
         At("Green", 1, -3, 0);
@@ -176,7 +170,7 @@ public class LevelTests
     public void J15_WinScoresSavesAndShowsTheWinMenu()
     {
         Start(1);
-        Move("Red1", "0 1 -0.5");
+        Drag("Red1", "0 1 -0.5");
         Do("aim Blue", "down", "aim 0 0 -0.5", "wait 0.3");
         Assert.Equal("win", Sfx.lastOneShot.name);
         Do("up", "wait 8");
@@ -198,7 +192,7 @@ public class LevelTests
     public void J16_PauseResumeResetMenuAndOptions()
     {
         Start(1);
-        Move("Blue", "0 -1.5 -0.5");
+        Drag("Blue", "0 -1.5 -0.5");
         Do("key Escape", "wait 2");
         Assert.Equal(InGameMenuManager.MenuState.PAUSE, State);
         Near(0f, (Find("MenuCamHolder").transform.localPosition - new Vector3(10f, 12f, 0f)).magnitude);
@@ -221,7 +215,7 @@ public class LevelTests
         Do("wait 6");
         Assert.Equal(InGameMenuManager.MenuState.PLAY, State);
         Near(15f, (Pos("Main Camera") - Pos("CameraHolder")).magnitude);
-        Move("Blue", "0 -0.5 -0.5");
+        Drag("Blue", "0 -0.5 -0.5");
         Assert.Equal(2, Moves);
         Do("key Escape", "wait 2");
         Click("ResetBtn", "MenuCam");
@@ -244,7 +238,7 @@ public class LevelTests
         Start(1);
         Assert.Equal("Level 1", Text("LevelNum"));
         Assert.Equal("Moves: 0", Text("MoveCounter"));
-        Move("Blue", "0 -1.5 -0.5");
+        Drag("Blue", "0 -1.5 -0.5");
         Assert.Equal("Moves: 1", Text("MoveCounter"));
         Do("key Escape", "wait 2");
         Assert.Equal(0f, Find("UndoBtn").GetComponent<UnityEngine.UI.Image>().color.a);

@@ -169,7 +169,7 @@ public class MenuTests
         Click("BackBtn");
         // in a level: the move sound, at the effects volume
         Load(1);
-        LevelTests.Move("Blue", "0 -1.5 -0.5");
+        Drag("Blue", "0 -1.5 -0.5");
         Assert.Equal("move", Sfx.lastOneShot.name);
         Near(0.5f, Sfx.lastOneShotVolume, 0.02f);
         Assert.True(Find("GameManager").GetComponent<AudioSource>().isPlaying);

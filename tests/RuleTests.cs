@@ -119,12 +119,12 @@ public class RuleTests
     {
         Start(3);
         Find("Carried").transform.position = new Vector3(-4f, 0f, 1f);
-        Move("Master", "-9 0 -0.5");
+        Drag("Master", "-9 0 -0.5");
         At("Master", -5, 0, 0);
         At("Carried", -6, 0, 1);
         // a block just ahead stops it, though it is on the master's line
         Find("Free").transform.position = new Vector3(-4f, 0f, 0f);
-        Move("Master", "0 0 -0.5");
+        Drag("Master", "0 0 -0.5");
         At("Master", -5, 0, 0);
         At("Free", -4, 0, 0);
     }
@@ -155,10 +155,10 @@ public class RuleTests
     public void WinIsCountedOnceAndLaterDragsDoNothing()
     {
         Start(1);
-        Move("Red1", "0 1 -0.5");
-        Move("Blue", "0 0 -0.5");
+        Drag("Red1", "0 1 -0.5");
+        Drag("Blue", "0 0 -0.5");
         int sounds = Sfx.oneShots;
-        Move("Green", "1 1.5 -0.5");
+        Drag("Green", "1 1.5 -0.5");
         Do("wait 1");
         At("Green", 1, -1, 0);
         Assert.Equal(2, Find("GameManager").GetComponent<LevelManager>().Moves);
@@ -170,20 +170,18 @@ public class RuleTests
     public void LevelsTwoAndThreeAreWonAndNextAfterTheLastLeadsToTheMenu()
     {
         Start(2);
-        Move("Constrained", "-1 -1 -0.5");
-        Move("LongBlock", "-1 0 -0.5");
+        Drag("Constrained", "-1 -1 -0.5");
+        Drag("LongBlock", "-1 0 -0.5");
         Do("wait 2");
         Assert.Equal("Moves: 2", Text("ScoreDisplay"));
         Click("NextBtn", "MenuCam");
         Do("wait 0.3");
         Assert.Equal(3, Scene);
-        Move("Master", "-1 0 -0.5");
-        Move("Free", "1 0 -0.5");
+        Drag("Master", "-1 0 -0.5");
+        Drag("Free", "1 0 -0.5");
         Do("wait 2");
         Assert.Equal(3, SaveManager.GetLevelStars(3));
         Click("NextBtn", "MenuCam");
         Assert.Equal(0, Scene);
     }
-
-    private static void Move(string block, string to) { LevelTests.Move(block, to); }
 }

@@ -99,16 +99,16 @@ namespace UnityEngine
                 _behaviours.Add(b);
         }
 
-        // Takes a hierarchy out of the scene (a prefab) or back in.
-        internal static void SetInScene(GameObject o, bool inScene)
+        // Takes a hierarchy out of the scene (a prefab).
+        internal static void TakeOutOfScene(GameObject o)
         {
-            o._inScene = inScene;
+            o._inScene = false;
             _objects.Remove(o);
             foreach (Component c in o._components)
                 if (c is MonoBehaviour b)
                     _behaviours.Remove(b);
             foreach (Transform child in o.transform.Children())
-                SetInScene(child.gameObject, inScene);
+                TakeOutOfScene(child.gameObject);
         }
 
         internal static void Destroy(Object o)

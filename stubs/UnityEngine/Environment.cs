@@ -79,7 +79,7 @@ namespace UnityEngine
 
         public static void Register(string path, GameObject obj)
         {
-            Engine.SetInScene(obj, false);
+            Engine.TakeOutOfScene(obj);
             _objects.Add(new KeyValuePair<string, Object>(path, obj));
         }
 
