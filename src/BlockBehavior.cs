@@ -30,6 +30,11 @@ public class BlockBehavior : MonoBehaviour
     /// </summary>
     private const int RANGE = 5;
 
+    /// <summary>
+    /// How far a hit point may lie off a face, as a physics hit does, and still be on it.
+    /// </summary>
+    protected const float FACE_TOLERANCE = 0.001f;
+
     public List<GameObject> linked;
 
     // links for the linked objects
@@ -123,16 +128,18 @@ public class BlockBehavior : MonoBehaviour
         Axis axis = Axis.X;
         int dir = 0;
         bool moved = false;
+        // Measured from the block's centre, which for a long block is not its pivot.
+        Vector3 centre = GetComponent<Renderer>().bounds.center;
 
         // X is tested first, so a diagonal drag beyond 1.2 on several axes moves along X.
-        if (Mathf.Abs(pos.x - transform.position.x) > moveBufferDist)
-        { dir = (int)Mathf.Sign(pos.x - transform.position.x); }
+        if (Mathf.Abs(pos.x - centre.x) > moveBufferDist)
+        { dir = (int)Mathf.Sign(pos.x - centre.x); }
 
-        else if (Mathf.Abs(pos.y - transform.position.y) > moveBufferDist)
-        { dir = (int)Mathf.Sign(pos.y - transform.position.y); axis = Axis.Y; }
+        else if (Mathf.Abs(pos.y - centre.y) > moveBufferDist)
+        { dir = (int)Mathf.Sign(pos.y - centre.y); axis = Axis.Y; }
 
-        else if (Mathf.Abs(pos.z - transform.position.z) > moveBufferDist)
-        { dir = (int)Mathf.Sign(pos.z - transform.position.z); axis = Axis.Z; }
+        else if (Mathf.Abs(pos.z - centre.z) > moveBufferDist)
+        { dir = (int)Mathf.Sign(pos.z - centre.z); axis = Axis.Z; }
 
         if (Mathf.Abs(dir) > 0)
         { moved = AttemptMove(axis, dir, null); }
@@ -245,16 +252,18 @@ public class BlockBehavior : MonoBehaviour
     public bool CheckBlockPos(Axis axis, int dir)
     {
         bool inPos = true;
+        // The centre keeps both units of a long block within RANGE.
+        Vector3 centre = GetComponent<Renderer>().bounds.center;
         switch (axis)
         {
             case Axis.X:
                 // Stepping past RANGE is only refused if it increases distance beyond the bound;
                 // e.g. at x = 6, dir = -1 gives 5 and is allowed.
-                if (Mathf.Abs(transform.position.x + dir) > RANGE)
+                if (Mathf.Abs(centre.x + dir) > RANGE)
                 {
                     // Only the selected block is bounded here; carried blocks can be pushed
                     // outside.
-                    if (Mathf.Abs(transform.position.x + dir) - RANGE > Mathf.Abs(transform.position.x) - RANGE && _selected)
+                    if (Mathf.Abs(centre.x + dir) - RANGE > Mathf.Abs(centre.x) - RANGE && _selected)
                     {
                         inPos = false;
                     }
@@ -262,9 +271,9 @@ public class BlockBehavior : MonoBehaviour
                 break;
 
             case Axis.Y:
-                if (Mathf.Abs(transform.position.y + dir) > RANGE)
+                if (Mathf.Abs(centre.y + dir) > RANGE)
                 {
-                    if (Mathf.Abs(transform.position.y + dir) - RANGE > Mathf.Abs(transform.position.y) - RANGE && _selected)
+                    if (Mathf.Abs(centre.y + dir) - RANGE > Mathf.Abs(centre.y) - RANGE && _selected)
                     {
                         inPos = false;
                     }
@@ -272,9 +281,9 @@ public class BlockBehavior : MonoBehaviour
                 break;
 
             case Axis.Z:
-                if (Mathf.Abs(transform.position.z + dir) > RANGE)
+                if (Mathf.Abs(centre.z + dir) > RANGE)
                 {
-                    if (Mathf.Abs(transform.position.z + dir) - RANGE > Mathf.Abs(transform.position.z) - RANGE && _selected)
+                    if (Mathf.Abs(centre.z + dir) - RANGE > Mathf.Abs(centre.z) - RANGE && _selected)
                     {
                         inPos = false;
                     }
@@ -407,17 +416,16 @@ public class BlockBehavior : MonoBehaviour
     // get block side based on impact so movement plane is the same level as the mouse
     public virtual void DetermineSide(Vector3 impact)
     {
-        // Works in local space so a face is found by a coordinate of exactly ±0.5, which assumes a
-        // unit cube.
+        // Works in local space so a face is found by a coordinate of ±0.5, within FACE_TOLERANCE,
+        // which assumes a unit cube.
         Vector3 localPoint = transform.InverseTransformPoint(impact);
         Vector3 pos = new Vector3(Mathf.Abs(localPoint.x), Mathf.Abs(localPoint.y), Mathf.Abs(localPoint.z));
 
         // offset for movement
         _trackPos = transform.position;
 
-        // Exact float comparison; a hit that is not exactly on a face leaves _side unchanged from
-        // the last click.
-        if (pos.x == 0.5f)
+        // A hit that is on no face leaves _side unchanged from the last click.
+        if (Mathf.Abs(pos.x - 0.5f) < FACE_TOLERANCE)
         {
             if (localPoint.x > 0)
             {
@@ -430,7 +438,7 @@ public class BlockBehavior : MonoBehaviour
                 _trackPos.x -= GetComponent<Renderer>().bounds.extents.x;
             }
         }
-        else if (pos.y == 0.5f)
+        else if (Mathf.Abs(pos.y - 0.5f) < FACE_TOLERANCE)
         {
             if (localPoint.y > 0)
             {
@@ -443,7 +451,7 @@ public class BlockBehavior : MonoBehaviour
                 _trackPos.y -= GetComponent<Renderer>().bounds.extents.y;
             }
         }
-        else if (pos.z == 0.5f)
+        else if (Mathf.Abs(pos.z - 0.5f) < FACE_TOLERANCE)
         {
             if (localPoint.z > 0)
             {
@@ -466,6 +474,8 @@ public class BlockBehavior : MonoBehaviour
     {
         Vector3 normal = new Vector3();
         float dist = 0f;
+        // The faces lie the extents away from the centre, which for a long block is not its pivot.
+        Vector3 centre = GetComponent<Renderer>().bounds.center;
 
         switch (_side)
         {
@@ -473,34 +483,34 @@ public class BlockBehavior : MonoBehaviour
                 normal = Vector3.right;
                 // Plane(normal, d) holds points with dot(normal, p) + d = 0; e.g. x = 2, extent
                 // 0.5 gives d = -2.5, so the plane is x = 2.5.
-                dist = -transform.position.x - GetComponent<Renderer>().bounds.extents.x;
+                dist = -centre.x - GetComponent<Renderer>().bounds.extents.x;
                 break;
 
             case Sides.LEFT:
                 normal = Vector3.left;
                 // With normal left the sign flips: x = 2, extent 0.5 gives d = 1.5, the plane x =
                 // 1.5.
-                dist = transform.position.x - GetComponent<Renderer>().bounds.extents.x;
+                dist = centre.x - GetComponent<Renderer>().bounds.extents.x;
                 break;
 
             case Sides.TOP:
                 normal = Vector3.up;
-                dist = -transform.position.y - GetComponent<Renderer>().bounds.extents.y;
+                dist = -centre.y - GetComponent<Renderer>().bounds.extents.y;
                 break;
 
             case Sides.BOTTOM:
                 normal = Vector3.down;
-                dist = transform.position.y - GetComponent<Renderer>().bounds.extents.y;
+                dist = centre.y - GetComponent<Renderer>().bounds.extents.y;
                 break;
 
             case Sides.FRONT:
                 normal = Vector3.forward;
-                dist = -transform.position.z - GetComponent<Renderer>().bounds.extents.z;
+                dist = -centre.z - GetComponent<Renderer>().bounds.extents.z;
                 break;
 
             case Sides.BACK:
                 normal = Vector3.back;
-                dist = transform.position.z - GetComponent<Renderer>().bounds.extents.z;
+                dist = centre.z - GetComponent<Renderer>().bounds.extents.z;
                 break;
         }
 

@@ -29,6 +29,7 @@ public class GuiManager : MonoBehaviour {
 				_fadeIn = true;
 			} else if(!_fadeOut) {
 				_fadeOut = true;
+				_fadeIn = false;
 			}
 		}
 		//Lerp of moving stuff

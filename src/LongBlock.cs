@@ -14,39 +14,53 @@ public class LongBlock : BlockBehavior {
         if(axis == longAxis && dir > 0)
             dir *= 2;
 
-        return base.CheckForBlock(axis, dir);
+        GameObject hitBlock = base.CheckForBlock(axis, dir);
+
+        // Across the long axis the second unit has a path of its own, looked along from its centre.
+        if(hitBlock == null && axis != longAxis) {
+
+            Vector3 way = new Vector3(axis == Axis.X ? dir : 0, axis == Axis.Y ? dir : 0, axis == Axis.Z ? dir : 0);
+            RaycastHit hit;
+
+            if(Physics.Raycast(GetComponent<Renderer>().bounds.max - Vector3.one * 0.5f, way, out hit, 1f, SelectionManager.BlockLayer))
+                hitBlock = hit.collider.gameObject;
+
+        }
+
+        return hitBlock;
 
     }
 
     public override void DetermineSide(Vector3 impact) {
 
         // Works in local space, where the faces on the long axis sit at 1.5 and all other faces at
-        // 0.5.
+        // 0.5, each within FACE_TOLERANCE.
         Vector3 newHit = transform.InverseTransformPoint(impact);
         Vector3 absHit = new Vector3(Mathf.Abs(newHit.x), Mathf.Abs(newHit.y), Mathf.Abs(newHit.z));
 
-        _trackPos = transform.position;
+        // The faces lie the extents away from the centre, not from the pivot on the lower unit.
+        _trackPos = GetComponent<Renderer>().bounds.center;
 
         //determine which side was hit
-        if(absHit.x == 1.5f) {
+        if(Mathf.Abs(absHit.x - 1.5f) < FACE_TOLERANCE) {
 
             _side = Sides.RIGHT;
             _trackPos.x += GetComponent<Renderer>().bounds.extents.x;
 
         }
-        else if(absHit.y == 1.5f) {
+        else if(Mathf.Abs(absHit.y - 1.5f) < FACE_TOLERANCE) {
 
             _side = Sides.TOP;
             _trackPos.y += GetComponent<Renderer>().bounds.extents.y;
 
         }
-        else if(absHit.z == 1.5f) {
+        else if(Mathf.Abs(absHit.z - 1.5f) < FACE_TOLERANCE) {
 
             _side = Sides.FRONT;
             _trackPos.z += GetComponent<Renderer>().bounds.extents.z;
 
         }
-        else if(absHit.x == 0.5f) {
+        else if(Mathf.Abs(absHit.x - 0.5f) < FACE_TOLERANCE) {
 
             if(newHit.x > 0) {
 
@@ -62,7 +76,7 @@ public class LongBlock : BlockBehavior {
             }
 
         }
-        else if(absHit.y == 0.5f) {
+        else if(Mathf.Abs(absHit.y - 0.5f) < FACE_TOLERANCE) {
 
             if(newHit.y > 0) {
 
@@ -78,7 +92,7 @@ public class LongBlock : BlockBehavior {
             }
 
         }
-        else if(absHit.z == 0.5f) {
+        else if(Mathf.Abs(absHit.z - 0.5f) < FACE_TOLERANCE) {
 
             if(newHit.z > 0) {
 

@@ -223,9 +223,8 @@ public class MasterBlock : ConstrainedBlock
     // loop to check if blocks we're still in its area of influence
     private void CheckAffected()
     {
-        // Removing by index inside a forward loop shifts the next entry into i, so that entry is
-        // not checked until the following frame.
-        for (int i = 0; i < _affected.Count; i++)
+        // Runs backwards so that removing an entry by index skips none of the others.
+        for (int i = _affected.Count - 1; i >= 0; i--)
         {
             switch (movementAxis)
             {

@@ -23,8 +23,10 @@ public class MasterBlockArea : MonoBehaviour
         if (col.CompareTag("Block"))
         {
             _blocks.Add(col.gameObject);
-            // Clones this whole object as the indicator and parents it to the entering block.
+            // Clones this whole object as the indicator and parents it to the entering block; the
+            // clone's own copy of this script goes, so the clone spawns no indicators of its own.
             GameObject indicator = (GameObject)Instantiate(gameObject, col.transform.position, this.transform.rotation);
+            Destroy(indicator.GetComponent<MasterBlockArea>());
             indicator.transform.parent = col.gameObject.transform;
             indicator.name = "Indicator";
 

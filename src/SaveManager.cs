@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 public class SaveManager : ScriptableObject {
@@ -54,14 +55,19 @@ public class SaveManager : ScriptableObject {
 		_options.SfxLevel = _sfxLevel;
 	}
 
-	//returns true if the progress save was loaded, false if not
+	//returns true if the progress save was loaded, false if not (also when it can't be read)
 	private static bool TryLoadProgress() {
 		if (!Application.isWebPlayer) {
 			if (File.Exists (Application.persistentDataPath + PROG_PATH)) {
 				_stream = File.OpenRead (Application.persistentDataPath + PROG_PATH);
-				_progress = _formatter.Deserialize (_stream) as ProgressSave;
-				_stream.Close ();
-				return true;
+				try {
+					_progress = _formatter.Deserialize (_stream) as ProgressSave;
+				} catch (SerializationException) {
+					_progress = null;
+				} finally {
+					_stream.Close ();
+				}
+				return _progress != null;
 			} else {
 				return false;
 			}
@@ -74,9 +80,14 @@ public class SaveManager : ScriptableObject {
 		if (!Application.isWebPlayer) {
 			if (File.Exists (Application.persistentDataPath + OP_PATH)) {
 				_stream = File.OpenRead (Application.persistentDataPath + OP_PATH);
-				_options = _formatter.Deserialize (_stream) as OptionsSave;
-				_stream.Close ();
-				return true;
+				try {
+					_options = _formatter.Deserialize (_stream) as OptionsSave;
+				} catch (SerializationException) {
+					_options = null;
+				} finally {
+					_stream.Close ();
+				}
+				return _options != null;
 			} else {
 				return false;
 			}

@@ -28,9 +28,8 @@ public class UndoTracker : MonoBehaviour {
 
 			if(_gameStates.Count == 0){
 
-                // Matched by object name, so a countdown block renamed in the scene is saved as a
-                // plain block without its life.
-                if(_blocks[i].name == "TimerBlock")
+                // Matched by its script, so a countdown block under any name keeps its life.
+                if(_blocks[i].GetComponent<TimerBlock>() != null)
                     newState[i] = new TimerBlockInfo(_blocks[i]);
                 else
 				    newState[i] = new BlockInfo(_blocks[i]);

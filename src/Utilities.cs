@@ -47,7 +47,7 @@ public static class Utilities {
 		colorVec.x += (255-colorVec.x)*fade;
 		colorVec.y += (255-colorVec.y)*fade;
 		colorVec.z += (255-colorVec.z)*fade;
-		colorVec.Normalize();
+		colorVec /= 255;
 		color.r = colorVec.x;
 		color.g = colorVec.y;
 		color.b = colorVec.z;

@@ -26,7 +26,8 @@ public class LevelTests
         Start(1);
         Color red = Colour("Red1");
         Do("aim Blue", "down", "wait 0.1");
-        Assert.NotEqual(red, Colour("Red1"));
+        // faded: half way to white
+        Assert.Equal(new Color(1f, 0.5f, 0.5f), Colour("Red1"));
         Assert.NotNull(Find("PlaneIndicator"));
         Do("aim 0 -1.5 -0.5", "wait 0.1");
         At("Blue", 0, -2, 0);
@@ -89,10 +90,25 @@ public class LevelTests
     public void J10_LongBlockStopsBeforeABlockAtItsFarEnd()
     {
         Start(2);
+        // a press near its far end, with no drag, moves nothing
+        Do("aim 0.4 3 -0.5", "down", "wait 0.3", "up", "wait 0.1");
+        At("LongBlock", -1, 3, 0);
+        Assert.Equal(0, Moves);
         Drag("LongBlock", "-1 3 -0.5");
         Drag("LongBlock", "3 3 -0.5");
         At("LongBlock", 0, 3, 0);
         At("Locked", 2, 3, 0);
+        // nor into a block beside its far unit, nor its far unit past 5
+        Drag("LongBlock", "0.5 4.5 -0.5");
+        Drag("LongBlock", "2.5 4 -0.5");
+        Drag("LongBlock", "1.5 2.5 -0.5");
+        At("LongBlock", 1, 4, 0);
+        Drag("LongBlock", "9 4 -0.5");
+        At("LongBlock", 4, 4, 0);
+        // seen from the right, its far end face is the drag plane
+        Drag("2 6 0", "-1.85 6 0");
+        Drag("5.5 4 0", "5.5 2.75 0");
+        At("LongBlock", 4, 3, 0);
     }
 
     [Fact]
@@ -133,6 +149,16 @@ public class LevelTests
         At("TimerBlock", 4, -3, 0);
         Assert.Equal("0", Text("Counter2"));
         Assert.True(Find("Constrained").transform.Find("Connector0").Find("Connection").Find("Mesh_Connection").gameObject.activeSelf);
+        // under another name undo still brings its count back
+        Start();
+        UnityEngine.SceneManagement.SceneManager.LoadScene(2);
+        Do("wait 0");
+        Find("TimerBlock").name = "Countdown";
+        Do("wait 0.3");
+        Drag("Countdown", "2.5 -3 -0.5");
+        At("Countdown", 2, -3, 0);
+        Click("UndoBtn");
+        Assert.Equal("3", Text("Counter1"));
     }
 
     [Fact]

@@ -74,10 +74,8 @@ public class RuleTests
         List<GameObject> list = new List<GameObject> { a, null, b, a };
         Utilities.CleanList(list);
         Assert.Equal(new[] { b, a }, list);
-        Color faded = Utilities.FadeColor(new Color(1f, 0f, 0f));
-        Near(0.816f, faded.r);
-        Near(0.408f, faded.g);
-        Near(0.408f, faded.b);
+        Assert.Equal(new Color(1f, 0.5f, 0.5f), Utilities.FadeColor(new Color(1f, 0f, 0f)));
+        Assert.Equal(Color.white, Utilities.FadeColor(Color.white));
         Near(45f, Utilities.FindAngle(new Vector2(0, 0), new Vector2(1, 1)));
         Near(315f, Utilities.FindAngle(new Vector2(0, 0), new Vector2(-1, 1)));
         Near(135f, Utilities.FindAngle(new Vector2(0, 0), new Vector2(1, -1)));
@@ -106,12 +104,17 @@ public class RuleTests
         // a point on no face leaves the side as it was
         block.DetermineSide(at + new Vector3(0.2f, 0.2f, 0.2f));
         Assert.Equal(BlockBehavior.Sides.BACK, block.Side);
+        // a hit a hair off the face, as a physics hit lies, is still on it
+        block.DetermineSide(at + new Vector3(0.1f, 0.49999f, 0.2f));
+        Assert.Equal(BlockBehavior.Sides.TOP, block.Side);
         // the long block: its far end at 1.5 is its right face, its near end its left
         LongBlock long1 = Find("LongBlock").GetComponent<LongBlock>();
         long1.DetermineSide(long1.transform.position + new Vector3(1.5f, 0.1f, 0.1f));
         Assert.Equal(BlockBehavior.Sides.RIGHT, long1.Side);
         long1.DetermineSide(long1.transform.position + new Vector3(-0.5f, 0.1f, 0.1f));
         Assert.Equal(BlockBehavior.Sides.LEFT, long1.Side);
+        long1.DetermineSide(long1.transform.position + new Vector3(1.49999f, 0.1f, 0.1f));
+        Assert.Equal(BlockBehavior.Sides.RIGHT, long1.Side);
     }
 
     [Fact]
