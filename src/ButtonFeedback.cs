@@ -10,7 +10,7 @@ public class ButtonFeedback : MonoBehaviour {
     private Vector3 _targetScale;
     private Vector3 ORIGINAL_SCALE;
     private Vector3 SQUISHED_SCALE;
-    private float _lerpTime = 10;
+    private float _lerpSpeed = 10;
     private float _lerpAmnt;
 
     private bool _scale;
@@ -45,7 +45,7 @@ public class ButtonFeedback : MonoBehaviour {
 
             _button.localScale = Vector3.Lerp(_startScale, _targetScale, _lerpAmnt);
             // At a rate of 10 per second the squish takes about a tenth of a second.
-            _lerpAmnt += _lerpTime * Time.deltaTime;
+            _lerpAmnt += _lerpSpeed * Time.deltaTime;
 
             return true;
 

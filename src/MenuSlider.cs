@@ -79,10 +79,10 @@ public class MenuSlider : MonoBehaviour {
 	private Vector3 FindPlaneNormal() {
         // The difference of the two transformed points is the handle's local -z axis in world
         // space, and it includes scale, so it is normalized.
-        Vector3 foward = transform.TransformPoint(new Vector3(0f, 0f, -1f));
-        Vector3 up = transform.TransformPoint(Vector3.zero);
-        Vector3 toReturn = foward - up;
-        toReturn.Normalize();
-        return toReturn;
+        Vector3 front = transform.TransformPoint(new Vector3(0f, 0f, -1f));
+        Vector3 centre = transform.TransformPoint(Vector3.zero);
+        Vector3 normal = front - centre;
+        normal.Normalize();
+        return normal;
     }
 }

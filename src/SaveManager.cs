@@ -48,11 +48,11 @@ public class SaveManager : ScriptableObject {
 		}
 	}
 	
-	public static void SaveOptions(bool _music, bool _sfx, float _musicLevel, float _sfxLevel) {
-		_options.Music = _music;
-		_options.Sfx = _sfx;
-		_options.MusicLevel = _musicLevel;
-		_options.SfxLevel = _sfxLevel;
+	public static void SaveOptions(bool music, bool sfx, float musicLevel, float sfxLevel) {
+		_options.Music = music;
+		_options.Sfx = sfx;
+		_options.MusicLevel = musicLevel;
+		_options.SfxLevel = sfxLevel;
 	}
 
 	//returns true if the progress save was loaded, false if not (also when it can't be read)
