@@ -36,11 +36,11 @@ public class LevelButton : ButtonFeedback {
    */
   private void InitializeButton() {
     // A negative level number would wrap to a very large uint in this cast.
-    _locked = !SaveManager.IsLevelUnlocked(((uint) _levelNum));
+    _locked = !SaveManager.IsLevelUnlocked((uint)_levelNum);
     if(!_locked) {
       _lock.SetActive(false);
     }
-    SetStars(SaveManager.GetLevelStars(((uint) _levelNum)));
+    SetStars(SaveManager.GetLevelStars((uint)_levelNum));
   }
   
   /**
