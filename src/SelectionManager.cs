@@ -114,8 +114,8 @@ public class SelectionManager : MonoBehaviour {
 
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
-            // The return value is not used; _hit keeps its previous contents on a miss, so the
-            // collider check below can see a stale hit.
+            // The return value is not used; a miss clears _hit, so the collider check below tells
+            // whether a block was hit.
             Physics.Raycast(ray, out _hit, Mathf.Infinity, BlockLayer);
 
             if(_hit.collider != null) {

@@ -89,8 +89,8 @@ public class WinMenuManager_Old : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
         {
             Ray ray = _uiCam.ScreenPointToRay(Input.mousePosition);
-            // The result is not checked; _hit keeps the previous value's collider when the ray
-            // misses, so a miss after an earlier hit can still read as a click.
+            // The result is not checked; a miss clears _hit, so the collider check below tells
+            // whether a button was hit.
             Physics.Raycast(ray, out _hit, Mathf.Infinity, UILayer);
 
             if (_hit.collider != null) { return true; }
