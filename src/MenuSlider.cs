@@ -5,6 +5,7 @@ public class MenuSlider : MonoBehaviour {
 	private float _sliderAmnt;
 	private Plane _sliderPlane;
     private float _limitDist;
+	private Camera _menuCam;
 
 	public float SliderAmnt {
 		get { return _sliderAmnt; }
@@ -16,12 +17,14 @@ public class MenuSlider : MonoBehaviour {
         _limitDist = transform.parent.gameObject.GetComponent<Renderer>().bounds.extents.x;
         // The plane passes roughly through the handle so that the mouse ray lands on its surface.
         _sliderPlane = new Plane(FindPlaneNormal(), -transform.position.magnitude - GetComponent<Renderer>().bounds.extents.x);
+		// The menu camera in both scenes; in the main menu it is Camera.main as well.
+		_menuCam = GameObject.Find ("MenuCam").GetComponent<Camera> ();
 		CalculateSliderAmnt ();
 	}
 
 	public void MoveSlider() {
 		float distance;
-		Ray ray = GameObject.Find ("MenuCam").GetComponent<Camera> ().ScreenPointToRay (Input.mousePosition);
+		Ray ray = _menuCam.ScreenPointToRay (Input.mousePosition);
 		// If the ray misses the plane, distance is left at 0, and the handle moves to the ray's
 		// origin projected onto the bar, clamped.
 		_sliderPlane.Raycast (ray, out distance);
