@@ -59,14 +59,7 @@ public class SaveManager : ScriptableObject {
 	private static bool TryLoadProgress() {
 		if (!Application.isWebPlayer) {
 			if (File.Exists (Application.persistentDataPath + PROG_PATH)) {
-				_stream = File.OpenRead (Application.persistentDataPath + PROG_PATH);
-				try {
-					_progress = _formatter.Deserialize (_stream) as ProgressSave;
-				} catch (SerializationException) {
-					_progress = null;
-				} finally {
-					_stream.Close ();
-				}
+				_progress = ReadSave (Application.persistentDataPath + PROG_PATH) as ProgressSave;
 				return _progress != null;
 			} else {
 				return false;
@@ -79,20 +72,25 @@ public class SaveManager : ScriptableObject {
 	private static bool TryLoadOptions() {
 		if (!Application.isWebPlayer) {
 			if (File.Exists (Application.persistentDataPath + OP_PATH)) {
-				_stream = File.OpenRead (Application.persistentDataPath + OP_PATH);
-				try {
-					_options = _formatter.Deserialize (_stream) as OptionsSave;
-				} catch (SerializationException) {
-					_options = null;
-				} finally {
-					_stream.Close ();
-				}
+				_options = ReadSave (Application.persistentDataPath + OP_PATH) as OptionsSave;
 				return _options != null;
 			} else {
 				return false;
 			}
 		} else {
 			return false;
+		}
+	}
+
+	//returns what the file holds, or null when it can't be read
+	private static object ReadSave(string path) {
+		_stream = File.OpenRead (path);
+		try {
+			return _formatter.Deserialize (_stream);
+		} catch (SerializationException) {
+			return null;
+		} finally {
+			_stream.Close ();
 		}
 	}
 
